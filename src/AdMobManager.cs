@@ -131,7 +131,7 @@ public class AdMobManager : MonoBehaviour
 			#if UNITY_ANDROID
 				string adUnitId = _AdmobSettings.fullpageAdAndroidId;
 			#elif UNITY_IOS
-				string adUnitId = _AdmobSettings.fullpageAdIosId;
+				string adUnitId = _AdmobSettings.fullpageAdiOsId;
 			#else
 				string adUnitId = _AdmobSettings.fullpageAdAndroidId;
 			#endif
@@ -197,7 +197,7 @@ public class AdMobManager : MonoBehaviour
 		#if UNITY_ANDROID
 			string adUnitId = _AdmobSettings.rewardVideoAndroidId;
 		#elif UNITY_IOS
-			string adUnitId = _AdmobSettings.rewardVideoIosId;
+			string adUnitId = _AdmobSettings.rewardVideoiOsId;
 		#else
 			string adUnitId = _AdmobSettings.rewardVideoAndroidId;
 		#endif

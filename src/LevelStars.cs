@@ -8,7 +8,7 @@ public class LevelStars : MonoBehaviour {
 	// how it works
 	// each level button will have this script attatched with them
 	// when we change the string key, the stars changes for sure.
-	// the number of the level button is the string key
+	// the key is the level button's number less one, as GameManager stores the stars
 
 	public Image theImage;
 	public string lvl;
@@ -32,7 +32,7 @@ public class LevelStars : MonoBehaviour {
 		}
 
 
-		lvl = "p_" + i;
+		lvl = "p_" + (i - 1);
 
 		str_i = PlayerPrefs.GetInt(lvl,0);
 

@@ -1,7 +1,7 @@
 /*
  * Static XmlSerializer helpers. The string overload wraps its text in a rewound memory stream and
- * hands it to the stream overload, while serialization writes an object's runtime type into a
- * string.
+ * reads it as text, so the encoding that Serialize declares (utf-16) does not stop it, while
+ * serialization writes an object's runtime type into a string.
  */
 using System.IO;
 using System.Xml.Serialization;
@@ -31,7 +31,7 @@ namespace XMLUtils
             try
             {
                 rs = GenerateStreamFromString(content);
-                return Deserialize<T>(rs);
+                return Deserialize<T>(new StreamReader(rs));
             }
             finally
             {

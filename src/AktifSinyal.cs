@@ -1,0 +1,6 @@
+public enum AktifSinyal
+{
+    NONE,
+    LEFT,
+    RIGHT
+}

@@ -1,0 +1,6 @@
+public enum LevelType
+{
+    CAREER,
+    CHECKPOINT,
+    PARK
+}

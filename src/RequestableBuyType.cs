@@ -1,0 +1,6 @@
+public enum RequestableBuyType
+{
+    CAR,
+    WHEEL,
+    COLOR
+}
