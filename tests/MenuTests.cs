@@ -35,8 +35,6 @@ public class MenuTests : World
         return m;
     }
 
-    static GameObject Field(Menu m, string name) { return (GameObject)typeof(Menu).GetField(name).GetValue(m); }
-
     [Fact]
     public void M1_PanelsSlideInOverOneSecondAndBack()
     {
@@ -45,7 +43,7 @@ public class MenuTests : World
         {
             var w = s.Split(' ');
             bool sub = w.Length == 1;
-            GameObject panel = Field(m, sub ? s + "_btn" : w[1]), host = sub ? m.garage : m.ana_menu;
+            GameObject panel = (GameObject)typeof(Menu).GetField(sub ? s + "_btn" : w[1]).GetValue(m), host = sub ? m.garage : m.ana_menu;
             panel.transform.localPosition = new Vector3(1000, 0, 0);
             host.transform.localPosition = Vector3.zero;
             m.gameObject.SendMessage(w[0]);
