@@ -6,7 +6,7 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-public class steer : MonoBehaviour, IBeginDragHandler, IDragHandler, IPointerUpHandler {
+public class steer : MonoBehaviour, IBeginDragHandler, IDragHandler, IPointerDownHandler, IPointerUpHandler {
 
 	public static float wheelAngle;
 
@@ -25,8 +25,13 @@ public class steer : MonoBehaviour, IBeginDragHandler, IDragHandler, IPointerUpH
 		transform.eulerAngles = new Vector3 (0, 0, wheelAngle);
 	}
 
-	public void OnBeginDrag (PointerEventData eventData) {
+	// Unity sends OnPointerUp only to an object that handles OnPointerDown. Touching the wheel
+	// holds it where it is.
+	public void OnPointerDown (PointerEventData eventData) {
 		released = false;
+	}
+
+	public void OnBeginDrag (PointerEventData eventData) {
 		lastAngle = PointerAngle (eventData);
 	}
 

@@ -62,6 +62,11 @@ namespace UnityEngine.EventSystems
         void OnDrag(PointerEventData eventData);
     }
 
+    public interface IPointerDownHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
     public interface IPointerUpHandler
     {
         void OnPointerUp(PointerEventData eventData);
