@@ -109,7 +109,6 @@ public static class Example
         menu.loading = Hidden("loading", ui);
         menu.kutu_ = Go("kutu_", menu.settings);
         menu.kutu = Rects("kutu", menu.settings);
-        menu.konum = Rects("konum", menu.settings);
         menu.j_0 = Gos("j_0");
         menu.j_1 = Gos("j_1");
         menu.j_2 = Gos("j_2");
