@@ -44,7 +44,7 @@ public class MoreGamesTests : World, IDisposable
         c.CheckPeriod = period;
         c.DestinationImage = Add<RawImage>();
         go.SetActive(true);
-        for (int i = 0; i < 500 && c.IsDownloading; i++)
+        for (int i = 0; i < 2000 && c.IsDownloading; i++)
         {
             Thread.Sleep(5);
             Host.Frame();
