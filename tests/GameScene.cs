@@ -20,13 +20,7 @@ public class GameScene
     public GameObject ParkLevel, CareerLevel, CpLevel, CpIcon;
 
     static T On<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
-    static GameObject Go(string name, GameObject parent = null, string tag = "Untagged")
-    {
-        var go = new GameObject(name) { tag = tag };
-        if (parent != null)
-            go.transform.parent = parent.transform;
-        return go;
-    }
+    static GameObject Go(string name, GameObject parent = null, string tag = "Untagged") { return World.Go(name, parent, tag); }
     static GameObject Hidden(string name, GameObject parent) { var go = Go(name, parent); go.SetActive(false); return go; }
     static Image Bar(string name, GameObject parent) { return On<Image>(Go(name, Go(name + "Holder", parent))); }
 

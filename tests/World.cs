@@ -43,7 +43,7 @@ public abstract class World : IDisposable
         return SceneManager.GetActiveScene().buildIndex;
     }
 
-    protected static GameObject Go(string name, GameObject parent = null, string tag = "Untagged")
+    internal static GameObject Go(string name, GameObject parent = null, string tag = "Untagged")
     {
         var go = new GameObject(name) { tag = tag };
         if (parent != null)
