@@ -1,8 +1,8 @@
 /*
  * Moves a time pickup between four points in pos and refills the bar image named timeBar when the
- * Player touches it. Start places the pickup at a random point, and each entry jumps it to another
- * point picked from the first index rnd. The next flag is cleared on entry and set again on exit,
- * so one pass through the trigger counts only once.
+ * Player touches it. Start places the pickup at a random point, and each entry jumps it to a point
+ * other than rnd, the index of the point it stands on. The next flag is cleared on entry and set
+ * again on exit, so one pass through the trigger counts only once.
  */
 using System;
 using UnityEngine;
@@ -143,6 +143,8 @@ public class AddTime: MonoBehaviour
 
 
 
+
+			rnd = rnd2 != rnd ? rnd2 : 3 - rnd;
 
 			Debug.Log ("girdi ");
 			next = false;

@@ -24,7 +24,7 @@ public class GameScene
     static GameObject Hidden(string name, GameObject parent) { var go = Go(name, parent); go.SetActive(false); return go; }
     static Image Bar(string name, GameObject parent) { return On<Image>(Go(name, Go(name + "Holder", parent))); }
 
-    public static GameValues Values()
+    static GameValues Values()
     {
         var v = ScriptableObject.CreateInstance<GameValues>();
         v.DefaultMoney = 1000;

@@ -61,6 +61,7 @@ public class ModeTests : World
         Assert.Equal(0.5f, s.Cp.time.fillAmount, 2);
 
         s.Cp.time.name = "timeBar";
+        Random.InitState(1);
         var add = Add<AddTime>("AddTime");
         add.pos = new[] { Go("a").transform, Go("b").transform, Go("c").transform, Go("d").transform };
         for (int i = 0; i < 4; i++)
@@ -73,9 +74,14 @@ public class ModeTests : World
         Frames(10, 0.3f);
         Send(add.gameObject, "OnTriggerEnter", car);
         Assert.Equal(0.9f, s.Cp.time.fillAmount, 2);
-        Send(add.gameObject, "OnTriggerExit", car);
-        Send(add.gameObject, "OnTriggerEnter", car);
-        Assert.Equal(1f, s.Cp.time.fillAmount, 2);
+        for (int i = 0; i < 8; i++)
+        {
+            where = add.transform.position;
+            Send(add.gameObject, "OnTriggerExit", car);
+            Send(add.gameObject, "OnTriggerEnter", car);
+            Assert.Equal(1f, s.Cp.time.fillAmount, 2);
+            Assert.NotEqual(where, add.transform.position);
+        }
 
         for (int i = 1; i <= 3; i++)
         {
