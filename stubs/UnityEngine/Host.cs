@@ -283,9 +283,7 @@ namespace UnityEngine
                 return;
             try
             {
-                object result = m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
-                if (result is IEnumerator routine && target is MonoBehaviour mb)
-                    mb.StartCoroutine(routine);
+                m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg });
             }
             catch (TargetInvocationException e)
             {
