@@ -171,6 +171,13 @@ public class AdMobManager : MonoBehaviour
 		rewardBasedVideo.OnAdRewarded -= Event_RewardVideoRewarded;
 		rewardBasedVideo.OnAdClosed -= Event_RewardVideoClosed;
 		rewardBasedVideo.OnAdFailedToLoad -= Event_RewardVideoLoadError;	
+
+		//Release the interstitial, whose events call this manager
+		if (interstitial != null)
+		{
+			interstitial.Destroy();
+			interstitial = null;
+		}
 	}
 		
 
@@ -273,7 +280,9 @@ public class AdMobManager : MonoBehaviour
 	{
 		Debug.Log("FullPageAd kapandı");
 
-		// load new ad
+		// a shown interstitial loads no more: load a new one
+		interstitial.Destroy();
+		interstitial = null;
 		RequestFullPageAd();
 	}
 

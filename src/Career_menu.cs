@@ -74,7 +74,7 @@ public class Career_menu : MonoBehaviour
 
 			LevelFinish ();
 
-			GameOver ();
+			if (boolCheck) GameOver ();
 		}
 	}
 

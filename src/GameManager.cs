@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour
         {
             FinishControl();
             LevelFinish();
-            GameOver();
+            if (boolCheck) GameOver();
         }
         if (zamanDevam)
         {
@@ -125,12 +125,12 @@ public class GameManager : MonoBehaviour
                 }
                 else if (timer2 > 6)
                 {
-                    PlayerPrefs.SetInt("p_" + Level_Park.selectedLeveL_park, 2);
+                    PlayerPrefs.SetInt("p_" + Level_Park.selectedLeveL_park, Mathf.Max(2, PlayerPrefs.GetInt("p_" + Level_Park.selectedLeveL_park)));
                     stars[1].SetActive(true);
                 }
                 else
                 {
-                    PlayerPrefs.SetInt("p_" + Level_Park.selectedLeveL_park, 1);
+                    PlayerPrefs.SetInt("p_" + Level_Park.selectedLeveL_park, Mathf.Max(1, PlayerPrefs.GetInt("p_" + Level_Park.selectedLeveL_park)));
                     stars[0].SetActive(true);
                 }
                 print("finished time " + timer2);

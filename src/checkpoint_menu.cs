@@ -47,7 +47,7 @@ public class checkpoint_menu : MonoBehaviour {
 
 			if (updateCheck == true) {
 				GameOver ();
-				Finished ();
+				if (updateCheck) Finished ();
 			}
 
 		if (zamanDevam == true) {

@@ -77,7 +77,7 @@ public class MoreGamesTests : World, IDisposable
     }
 
     [Fact]
-    public void X1_FailedListKeepsTheCacheAndFiftyFilesEmptyTheFolder()
+    public void X1_FailedListKeepsTheCacheFiftyFilesEmptyTheFolderAnEmptyListEnds()
     {
         UnityEngine.Object.Destroy(Start(list).gameObject);
         var c = Start("file:///nowhere/list.xml", 0);
@@ -90,6 +90,10 @@ public class MoreGamesTests : World, IDisposable
         c = Start(list);
         Assert.Equal("A0", Shown(c));
         Assert.Equal(3, Directory.GetFiles(Cache).Length);
+        UnityEngine.Object.Destroy(c.gameObject);
+
+        File.WriteAllText(dir + "/empty.xml", "<LatestGameCollection />");
+        Assert.False(Start(new Uri(dir + "/empty.xml").AbsoluteUri, 0).IsDownloading);
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -163,14 +164,15 @@ public class ShowroomTests : World
         int ready = 0, notReady = 0;
         try
         {
-            Make(() =>
+            void Ads()
             {
                 ads = Add<AdMobManager>();
                 ads._AdmobSettings = ScriptableObject.CreateInstance<AdmobSettings>();
                 ads.RewardVideoWatchedSuccessfully.AddListener(c.Event_RewardVideo);
                 ads.RewardVideoReadyEventListeners.AddListener(() => ready++);
                 ads.RewardVideoNotReadyEventListeners.AddListener(() => notReady++);
-            });
+            }
+            Make(Ads);
             ads.ShowRewardVideo();
             ads.ShowFullPageAd();
             Assert.Equal((0, 1), (ready, notReady));
@@ -181,6 +183,16 @@ public class ShowroomTests : World
             ads.ShowRewardVideo();
             ads.ShowFullPageAd();
             Assert.Equal((2, 2, 1500, true), (ready, notReady, Money, Logs.Contains("FullPageAd gösterildi")));
+            AdRequest.NoFill = true;
+            ads.ShowFullPageAd();
+            Assert.Equal(2, Logs.Count(l => l == "FullPageAd gösterildi"));
+
+            // A new scene's manager whose first request finds no ad still requests again.
+            Make(Ads);
+            AdRequest.NoFill = false;
+            ads.ShowFullPageAd();
+            ads.ShowFullPageAd();
+            Assert.Equal(3, Logs.Count(l => l == "FullPageAd gösterildi"));
         }
         finally
         {

@@ -79,14 +79,14 @@ public class StartTests : World
     }
 
     [Fact]
-    public void G2_Park_StarsByTimeLeft()
+    public void G2_Park_StarsByTimeLeftKeepTheBest()
     {
-        foreach (var (seconds, stars) in new[] { (39, 3), (41, 2), (53, 2), (55, 1) })
+        foreach (var (seconds, stars, kept) in new[] { (55, 1, 1), (53, 2, 2), (41, 2, 2), (39, 3, 3), (55, 1, 3) })
         {
             var s = Park();
             Frames(seconds * 2, 0.5f);
             At(s, 0);
-            Assert.True(PlayerPrefs.GetInt("p_0") == stars && s.Park.stars[stars - 1].activeSelf);
+            Assert.True(PlayerPrefs.GetInt("p_0") == kept && s.Park.stars[stars - 1].activeSelf);
         }
     }
 

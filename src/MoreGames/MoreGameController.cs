@@ -318,8 +318,8 @@ namespace MoreGames
                 yield break;
 			}
 
-            // Removes only this controller's pictures, those ending in SecondKey + ".png", before
-            // the new list is parsed.
+            // Removes only this controller's pictures, those ending in "_" + SecondKey + ".png",
+            // before the new list is parsed.
             ClearPreviousImages(SecondKey);
 			
 			string xmlString = null;
@@ -398,6 +398,7 @@ namespace MoreGames
                 }
                 
             }
+            routineDonwloader = null;
 		}
 
 		/// <summary>
@@ -482,7 +483,7 @@ namespace MoreGames
             FileInfo[] fileInfos = directory.GetFiles();
             foreach (var fileInfo in fileInfos)
             {
-                if (fileInfo.Name.EndsWith(secondKey + ".png"))
+                if (fileInfo.Name.EndsWith("_" + secondKey + ".png"))
                 {
                     fileInfo.Delete();
                 }

@@ -1,6 +1,7 @@
 /*
  * Stand-in for the Google Mobile Ads plug-in, an ad service that is not rebuilt: an ad loads at
- * once unless AdRequest.NoFill is set, and showing it raises its events and spends it.
+ * once unless AdRequest.NoFill is set, and showing it raises its events and spends it; an
+ * interstitial, once shown or destroyed, loads no more.
  */
 using System;
 
@@ -33,9 +34,9 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() { return loaded; }
 
-        protected void Load()
+        protected void Load(bool used = false)
         {
-            loaded = !AdRequest.NoFill;
+            loaded = !AdRequest.NoFill && !used;
             if (loaded)
                 OnAdLoaded?.Invoke(this, EventArgs.Empty);
             else
@@ -56,13 +57,21 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd : Ad
     {
+        bool used;
+
         public InterstitialAd(string adUnitId) { }
 
         public event EventHandler<EventArgs> OnAdOpening;
 
-        public void LoadAd(AdRequest request) { Load(); }
+        public void LoadAd(AdRequest request) { Load(used); }
 
-        protected override void Shown() { OnAdOpening?.Invoke(this, EventArgs.Empty); }
+        public void Destroy() { used = true; }
+
+        protected override void Shown()
+        {
+            used = true;
+            OnAdOpening?.Invoke(this, EventArgs.Empty);
+        }
     }
 
     public class Reward : EventArgs
