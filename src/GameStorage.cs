@@ -38,7 +38,7 @@ public class GameStorage
         {
             return true;
         }
-        return UnityEngine.PlayerPrefs.GetInt(string.Format(KEY_CAR_SOLD, index), 0) == 1 ? true : false;
+        return UnityEngine.PlayerPrefs.GetInt(string.Format(KEY_CAR_SOLD, index), 0) == 1;
     }
 
     public bool IsWheelSold(int carIndex, int index)
@@ -47,7 +47,7 @@ public class GameStorage
         {
             return true;
         }
-        return UnityEngine.PlayerPrefs.GetInt(string.Format(KEY_WHEEL_SOLD, carIndex, index), 0) == 1 ? true : false;
+        return UnityEngine.PlayerPrefs.GetInt(string.Format(KEY_WHEEL_SOLD, carIndex, index), 0) == 1;
     }
 
     public void SetCarSold(int index, bool isSold)
@@ -72,15 +72,14 @@ public class GameStorage
 
     public UnityEngine.Color GetCarColor(int index, GameValues values)
     {
-      int def = (int)uGUIColorPicker.ColorPicker.ColorToUInt((UnityEngine.Color32)values.CarsDefaultColors[index]);
+      int def = (int)uGUIColorPicker.ColorPicker.ColorToUInt(values.CarsDefaultColors[index]);
         int value = UnityEngine.PlayerPrefs.GetInt(string.Format(KEY_CAR_COLOR, index), def);
         return uGUIColorPicker.ColorPicker.UIntToColor32((uint)value);
     }
 
     public void SetCarColor(int index, UnityEngine.Color c)
     {
-        UnityEngine.Color32 c32 = (UnityEngine.Color32)c;
-        UnityEngine.PlayerPrefs.SetInt(string.Format(KEY_CAR_COLOR, index), (int)uGUIColorPicker.ColorPicker.ColorToUInt(c32));
+        UnityEngine.PlayerPrefs.SetInt(string.Format(KEY_CAR_COLOR, index), (int)uGUIColorPicker.ColorPicker.ColorToUInt(c));
     }
 
     public void IncreaseLevelFinished(LevelType type, int level)

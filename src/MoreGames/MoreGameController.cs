@@ -90,7 +90,6 @@ namespace MoreGames
         {
             get
             {
-                StoreInfo result  = null;
                 GameInfo currentGameInfo = CurrentGameInfo;
                 if (currentGameInfo == null)
                     return null;
@@ -99,8 +98,7 @@ namespace MoreGames
                     return null;
 
                 // Picks the first store entry named exactly "Android", or null when there is none.
-                result = currentGameInfo.StoreInfoCollection.Where(s => s.Name == "Android").FirstOrDefault();
-                return result;
+                return currentGameInfo.StoreInfoCollection.Where(s => s.Name == "Android").FirstOrDefault();
             }
         }
 
@@ -354,7 +352,7 @@ namespace MoreGames
                     directory.Create();
                 }
                 
-                Debug.Log(string.Empty + ImageDirectoryPath);
+                Debug.Log(ImageDirectoryPath);
                 
                 
                 List<Coroutine> CoroutineCollection = new List<Coroutine>();
@@ -540,8 +538,7 @@ namespace MoreGames
         {
             get
             {
-                string result = Application.persistentDataPath + "/LatestGamesImages";
-                return result;
+                return Application.persistentDataPath + "/LatestGamesImages";
             }
 
         }
@@ -590,10 +587,9 @@ namespace MoreGames
   
         private static Texture2D LoadImageFromFile(string path)
         {
-            Texture2D texture = null;
             // The 2x2 size is only a placeholder; LoadImage resizes the texture to fit the decoded
             // file.
-            texture = new Texture2D(2, 2);
+            Texture2D texture = new Texture2D(2, 2);
             texture.LoadImage(File.ReadAllBytes(path));
 
             return texture;

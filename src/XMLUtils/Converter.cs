@@ -45,26 +45,20 @@ namespace XMLUtils
         
         public static T Deserialize<T>(Stream target)
         {
-            T target2 = default(T);
             XmlSerializer serial = new XmlSerializer(typeof(T));
-            target2 = (T)serial.Deserialize(target);
-            return target2;
+            return (T)serial.Deserialize(target);
         }
 
         public static T Deserialize<T>(TextReader target)
         {
-            T target2 = default(T);
             XmlSerializer serial = new XmlSerializer(typeof(T));
-            target2 = (T)serial.Deserialize(target);
-            return target2;
+            return (T)serial.Deserialize(target);
         }
 
         public static T Deserialize<T>(System.Xml.XmlReader target)
         {
-            T target2 = default(T);
             XmlSerializer serial = new XmlSerializer(typeof(T));
-            target2 = (T)serial.Deserialize(target);
-            return target2;
+            return (T)serial.Deserialize(target);
         }
 
         public static string Serialize(object target)
