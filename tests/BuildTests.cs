@@ -6,7 +6,7 @@ using Xunit;
 public class BuildTests : World
 {
     [Fact]
-    public void G6_FirstFinishPaysMaxThenMinAndNothingOutOfRange()
+    public void FirstFinishPaysMaxThenMinAndNothingOutOfRange()
     {
         var values = ScriptableObject.CreateInstance<GameValues>();
         values.DefaultMoney = 50;
@@ -26,7 +26,7 @@ public class BuildTests : World
     }
 
     [Fact]
-    public void X2_XmlRoundTripsAndTestXmlUtilsLogsTheCars()
+    public void XmlRoundTripsAndTestXmlUtilsLogsTheCars()
     {
         var cars = new CarCollection { Car = new[] { new Car { StockNumber = "1", Make = "Ford", Model = "Ka" } } };
         string xml = Converter.Serialize(cars);

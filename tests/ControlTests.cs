@@ -25,7 +25,7 @@ public class ControlTests : World
     }
 
     [Fact]
-    public void G7_Driving_ControlsSteerAndPedalsSetTheInputs()
+    public void Driving_ControlsSteerAndPedalsSetTheInputs()
     {
         foreach (int c in new[] { 1, 3, 0, 2 })
         {
@@ -99,7 +99,7 @@ public class ControlTests : World
     }
 
     [Fact]
-    public void G9_Lights_BrakeLampsAndBlinkingSignals()
+    public void Lights_BrakeLampsAndBlinkingSignals()
     {
         Game();
         var g = s.Game;

@@ -9,7 +9,7 @@ public class LevelSelectTests : World
     [InlineData(typeof(Level_Park), "selectedLeveL_park", false)]
     [InlineData(typeof(Level_Cp), "selectedLeveL_cp", true)]
     [InlineData(typeof(Level_Career), "selectedLeveL_career", true)]
-    public void L1_PickALevelLoadsTheGameAndEscapeGoesBack(Type t, string selected, bool ads)
+    public void PickALevelLoadsTheGameAndEscapeGoesBack(Type t, string selected, bool ads)
     {
         var f = t.GetField(selected);
         f.SetValue(null, 7);
@@ -45,7 +45,7 @@ public class LevelSelectTests : World
     }
 
     [Fact]
-    public void L2_StarsShowTheStoredCount()
+    public void StarsShowTheStoredCount()
     {
         PlayerPrefs.SetInt("p_2", 2);
         var tex = new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
@@ -63,7 +63,7 @@ public class LevelSelectTests : World
     }
 
     [Fact]
-    public void L3_LockGoesOnceThePreviousLevelIsSolved()
+    public void LockGoesOnceThePreviousLevelIsSolved()
     {
         PlayerPrefs.SetInt("cp_1", 1);
         var buttons = new Button[2];

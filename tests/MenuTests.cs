@@ -36,7 +36,7 @@ public class MenuTests : World
     }
 
     [Fact]
-    public void M1_PanelsSlideInOverOneSecondAndBack()
+    public void PanelsSlideInOverOneSecondAndBack()
     {
         var m = Open();
         foreach (var s in "Play modes Modes,Garage garage Garage,Settings settings Settings,Renk,Jant,Spoyler,Cam,Suspansiyon,Plaka".Split(','))
@@ -59,7 +59,7 @@ public class MenuTests : World
     }
 
     [Fact]
-    public void M2_SettingsStorePrefsAndStartRestoresThem()
+    public void SettingsStorePrefsAndStartRestoresThem()
     {
         PlayerPrefs.SetInt("control", 2);
         var m = Open();
@@ -91,7 +91,7 @@ public class MenuTests : World
     }
 
     [Fact]
-    public void M3_GarageLookIsStoredAndRestored()
+    public void GarageLookIsStoredAndRestored()
     {
         foreach (var (k, v) in new[] { ("renk", 2), ("jant", 3), ("spoyler", 1), ("renkCam", 2) })
             PlayerPrefs.SetInt(k, v);
@@ -116,7 +116,7 @@ public class MenuTests : World
     }
 
     [Fact]
-    public void M4_ModesShowLoadingAndLoadTheirScene()
+    public void ModesShowLoadingAndLoadTheirScene()
     {
         foreach (var (b, scene) in new[] { ("Free", 4), ("Career", 3), ("Parking", 2), ("Checkpoint", 1) })
         {
@@ -131,7 +131,7 @@ public class MenuTests : World
     }
 
     [Fact]
-    public void M5_LinksOpenTheirUrlsAndQuitQuits()
+    public void LinksOpenTheirUrlsAndQuitQuits()
     {
         var m = Open();
         m.Facebook();

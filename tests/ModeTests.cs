@@ -26,7 +26,7 @@ public class ModeTests : World
     }
 
     [Fact]
-    public void G3_Career_StartsAtCarPositionFinishesAndFails()
+    public void Career_StartsAtCarPositionFinishesAndFails()
     {
         Play(career: 0);
         At(s.Cars[0], 5, 5, 90);
@@ -50,7 +50,7 @@ public class ModeTests : World
     }
 
     [Fact]
-    public void G4_Checkpoint_PassesMovesMarkerFinishesAndTimesOut()
+    public void Checkpoint_PassesMovesMarkerFinishesAndTimesOut()
     {
         Play(cp: 0);
         At(s.Cars[0], -5, 7, 0);
@@ -101,7 +101,7 @@ public class ModeTests : World
     }
 
     [Fact]
-    public void G5_Free_RandomSpawnNinetySecondsCrashesIgnored()
+    public void Free_RandomSpawnNinetySecondsCrashesIgnored()
     {
         Random.InitState(3);
         Play(free: true);
@@ -141,7 +141,7 @@ public class ModeTests : World
     }
 
     [Fact]
-    public void G8_PauseStopsTimeSoundAndBarBackButtonContinuesOrLeaves()
+    public void PauseStopsTimeSoundAndBarBackButtonContinuesOrLeaves()
     {
         Play(cp: 0);
         var b = Back();
@@ -172,7 +172,7 @@ public class ModeTests : World
     }
 
     [Fact]
-    public void G10_ResetAndRepairReachTheActiveCar()
+    public void ResetAndRepairReachTheActiveCar()
     {
         PlayerPrefs.SetInt(GameStorage.KEY_SELECTED_CAR, 1);
         Play(cp: 0);

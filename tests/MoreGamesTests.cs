@@ -56,7 +56,7 @@ public class MoreGamesTests : World, IDisposable
         c.DestinationImage.texture is Texture2D t ? Encoding.UTF8.GetString(t.bytes) : null;
 
     [Fact]
-    public void X1_DownloadsCachesCyclesPicturesAndGamesAndOpensTheAndroidLink()
+    public void DownloadsCachesCyclesPicturesAndGamesAndOpensTheAndroidLink()
     {
         var c = Start(list);
         Assert.Equal("A0", Shown(c));
@@ -77,7 +77,7 @@ public class MoreGamesTests : World, IDisposable
     }
 
     [Fact]
-    public void X1_FailedListKeepsTheCacheFiftyFilesEmptyTheFolderAnEmptyListEnds()
+    public void FailedListKeepsTheCacheFiftyFilesEmptyTheFolderAnEmptyListEnds()
     {
         UnityEngine.Object.Destroy(Start(list).gameObject);
         var c = Start("file:///nowhere/list.xml", 0);
@@ -97,7 +97,7 @@ public class MoreGamesTests : World, IDisposable
     }
 
     [Fact]
-    public void X1_WiggleMovesItsObjectEveryWaitSeconds()
+    public void WiggleMovesItsObjectEveryWaitSeconds()
     {
         var wiggle = Add<SimpleWiggleAnimation>();
         wiggle.wait = 1;

@@ -10,7 +10,7 @@ public class SceneScriptTests : World
     }
 
     [Fact]
-    public void G11_RouteArrows_ShowWhilePlayerInsideThenTriggerGoes()
+    public void RouteArrows_ShowWhilePlayerInsideThenTriggerGoes()
     {
         var m = Add<OkManager>();
         var arrows = new[] { m.sol = Go("sol"), m.sag = Go("sag"), m.ileri = Go("ileri"), m.yon_sign = Go("sign") };
@@ -33,7 +33,7 @@ public class SceneScriptTests : World
     }
 
     [Fact]
-    public void G12_SavedLook_PlateSuspensionSpoilerRimsColours()
+    public void SavedLook_PlateSuspensionSpoilerRimsColours()
     {
         PlayerPrefs.SetFloat("sus_on", 0.2f);
         PlayerPrefs.SetFloat("sus_arka", 0.1f);
@@ -58,7 +58,7 @@ public class SceneScriptTests : World
     }
 
     [Fact]
-    public void G13_PedestrianFollowsTheAIAndAntiRollBarPushesWheels()
+    public void PedestrianFollowsTheAIAndAntiRollBarPushesWheels()
     {
         var p = Add<PedestrianController>();
         var body = p.gameObject.AddComponent<Rigidbody>();
@@ -84,7 +84,7 @@ public class SceneScriptTests : World
     }
 
     [Fact]
-    public void G14_SmallScripts_ColourPlacePinSpinAndOpenScene()
+    public void SmallScripts_ColourPlacePinSpinAndOpenScene()
     {
         var r = Add<Renderer>();
         r.materials = new[] { new Material() };
@@ -116,7 +116,7 @@ public class SceneScriptTests : World
     }
 
     [Fact]
-    public void G14_SmallScripts_BackKeyAndAds()
+    public void SmallScripts_BackKeyAndAds()
     {
         var back = Add<BackButtonControl>();
         back.operation = BackButtonControl.BackButtonOperation.CALL_LISTENERS;

@@ -59,7 +59,7 @@ public class ShowroomTests : World
     static int Wheel(int car) { return PlayerPrefs.GetInt("gd_car_" + car + "_wheel_selected"); }
 
     [Fact]
-    public void S1_BrowseWrapsShowsSavedLookAndLocksUnsoldCars()
+    public void BrowseWrapsShowsSavedLookAndLocksUnsoldCars()
     {
         PlayerPrefs.SetInt("gd_car_1_wheel_selected", 2);
         new GameStorage().SetCarColor(1, red);
@@ -75,7 +75,7 @@ public class ShowroomTests : World
     }
 
     [Fact]
-    public void S2_BuyCarTakesThePriceAndUnlocksIt()
+    public void BuyCarTakesThePriceAndUnlocksIt()
     {
         PlayerPrefs.SetInt(GameStorage.KEY_SELECTED_CAR, 2);
         Make();
@@ -87,7 +87,7 @@ public class ShowroomTests : World
     }
 
     [Fact]
-    public void S3_WheelsShowBuyAndSave()
+    public void WheelsShowBuyAndSave()
     {
         Make();
         Assert.Equal(new[] { false, true, true }, On(c.WheelLocks));
@@ -104,7 +104,7 @@ public class ShowroomTests : World
     }
 
     [Fact]
-    public void S4_ColourPreviewsBuysAndRefreshes()
+    public void ColourPreviewsBuysAndRefreshes()
     {
         Make();
         ui.Event_ColorChanged(red);
@@ -122,7 +122,7 @@ public class ShowroomTests : World
     }
 
     [Fact]
-    public void S2_S3_S4_TooLittleMoneyShowsNotEnoughAndChangesNothing()
+    public void TooLittleMoneyShowsNotEnoughAndChangesNothing()
     {
         PlayerPrefs.SetInt(GameStorage.KEY_MONEY, 100);
         PlayerPrefs.SetInt(GameStorage.KEY_SELECTED_CAR, 2);
@@ -141,7 +141,7 @@ public class ShowroomTests : World
     }
 
     [Fact]
-    public void S5_SavedControlIsHighlighted()
+    public void SavedControlIsHighlighted()
     {
         Make();
         var images = new[] { ui.L_WheelController, ui.R_WheelController, ui.ArrowController, ui.TiltController };
@@ -155,7 +155,7 @@ public class ShowroomTests : World
     }
 
     [Fact]
-    public void S6_RewardVideoPaysAndFullPageAdShowsOrIsRequested()
+    public void RewardVideoPaysAndFullPageAdShowsOrIsRequested()
     {
         RewardBasedVideoAd.Instance.Show();
         typeof(AdMobManager).GetField("interstitial", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

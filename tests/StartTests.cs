@@ -24,7 +24,7 @@ public class StartTests : World
     }
 
     [Fact]
-    public void G1_Start_CarLevelCameraVehiclesTraffic()
+    public void Start_CarLevelCameraVehiclesTraffic()
     {
         PlayerPrefs.SetInt(GameStorage.KEY_SELECTED_CAR, 1);
         PlayerPrefs.SetInt(string.Format(GameStorage.KEY_WHEEL_SELECTED, 1), 1);
@@ -46,7 +46,7 @@ public class StartTests : World
     }
 
     [Fact]
-    public void G2_Park_StoppedAtFinishStoresStarsAndPays()
+    public void Park_StoppedAtFinishStoresStarsAndPays()
     {
         var s = Park();
         s.Buttons.Gaz();
@@ -64,7 +64,7 @@ public class StartTests : World
     }
 
     [Fact]
-    public void G2_Park_TimerElsePinElse90()
+    public void Park_TimerElsePinElse90()
     {
         foreach (float t in new[] { 45f, 90 })
         {
@@ -79,7 +79,7 @@ public class StartTests : World
     }
 
     [Fact]
-    public void G2_Park_StarsByTimeLeftKeepTheBest()
+    public void Park_StarsByTimeLeftKeepTheBest()
     {
         foreach (var (seconds, stars, kept) in new[] { (55, 1, 1), (53, 2, 2), (41, 2, 2), (39, 3, 3), (55, 1, 3) })
         {
@@ -91,7 +91,7 @@ public class StartTests : World
     }
 
     [Fact]
-    public void G2_Park_CrashOrEmptyBarIsGameOver()
+    public void Park_CrashOrEmptyBarIsGameOver()
     {
         foreach (string tag in new[] { "Untagged", "engel", "TrafficCar", "" })
         {
@@ -109,7 +109,7 @@ public class StartTests : World
     }
 
     [Fact]
-    public void G2_Park_EndButtonsLoadScenes()
+    public void Park_EndButtonsLoadScenes()
     {
         var m = Park().Park;
         void Loads(int scene, Action press) { press(); Assert.Equal(scene, Scene()); }
