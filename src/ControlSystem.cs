@@ -1,5 +1,5 @@
 /*
- * The steering controls, stored under the prefs key "control".
+ * The steering controls, numbered as the prefs key "control" numbers them.
  */
 public enum ControlSystem
 {
